@@ -1,0 +1,18 @@
+/// <summary>
+/// Implicit values 0..12. AUFTRAG_OK must stay 0.
+/// </summary>
+enum comm_error {
+    AUFTRAG_OK,                  
+    ERR_UNDEFINIERT,
+    ERR_AUFTRAG_UNBEKANNT,
+    ERR_CRC_FALSCH,
+    ERR_DATENFELDLAENGE,
+    ERR_UNZUL_ZEICHEN,
+    ERR_ZU_WENIG_SPEICHER,       
+    ERR_GM_REAGIERT_NICHT,
+    ERR_IDM_REAGIERT_NICHT,
+    ERR_FEHLER_VORHANDEN,
+    ERR_UNERWARTETES_ETX,
+    ERR_IDM_SCHREIBEN_FEHLGESCHLAGEN,
+    TIMEOUT	
+};
