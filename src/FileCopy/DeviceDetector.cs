@@ -119,9 +119,9 @@ namespace FileCopy
             string devicesize = "";
 
             FileCopy.Update.RegistryRead rread = new FileCopy.Update.RegistryRead();
-            // For size GROESSE_06_10 this gives "[06_10]", so names must end in "[06_10].zip".
-            // ToLower applies only to the "]" literal, and the EndsWith check is case-sensitive.
-            devicesize = "[" + rread.GetDeviceSize().ToString().Replace("GROESSE_", "") + "]".ToLower();
+            // For size GROESSE_06_10_MINI this gives "[06_10_mini]", so names must end in
+            // "[06_10_mini].zip". The EndsWith check is case-sensitive.
+            devicesize = ("[" + rread.GetDeviceSize().ToString().Replace("GROESSE_", "") + "]").ToLower();
 
             try
             {

@@ -5,9 +5,8 @@ using System.Xml.Serialization;
 using System.IO;
 using System.Security.Cryptography;
 using System.Reflection;
-using Microsoft.WindowsCE.Forms;
 using System.Threading;
-using ICSharpCode.SharpZipLibCe.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace FileCopy
 {
@@ -230,7 +229,7 @@ namespace FileCopy
                                     {
                                         // GetDirectoryName drops the trailing separator, so each
                                         // line has to start with one to form a valid path.
-                                        result.Add(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + line);
+                                        result.Add(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + line);
                                     }
                                 }
                             }
@@ -512,9 +511,8 @@ namespace FileCopy
                             {
                                 try
                                 {
-                                    // Unlike ExtractFile, the parent folder here is cut at '\', so
-                                    // an entry name containing '/' leaves the directory uncreated.
-                                    string directory = filePath.Substring(0, filePath.LastIndexOf('\\'));
+                                    // The parent folder is cut at the last '\' or '/'.
+                                    string directory = filePath.Substring(0, filePath.LastIndexOfAny(new char[] { '\\', '/' }));
                                     if (!Directory.Exists(directory))
                                         Directory.CreateDirectory(directory);
                                 }

@@ -2,8 +2,8 @@ namespace FileCopy
 {
     using System;
     using System.IO;
-    using ICSharpCode.SharpZipLibCe.Zip;
-    using ICSharpCode.SharpZipLibCe.Checksums;
+    using ICSharpCode.SharpZipLib.Zip;
+    using ICSharpCode.SharpZipLib.Checksum;
 
     class ZipCf : IDisposable
     {
@@ -21,12 +21,13 @@ namespace FileCopy
         {
             try
             {
+                _zipFile = file;
                 if (Path.GetExtension(file).Length == 0)
                 {
                     _zipFile = Path.ChangeExtension(file, ".zip");
                 }
 
-                _zipStream = new ZipOutputStream(File.Create(file));
+                _zipStream = new ZipOutputStream(File.Create(_zipFile));
             }
             catch
             {

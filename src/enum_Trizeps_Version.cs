@@ -1,0 +1,8 @@
+namespace CShared
+{
+    public enum enum_Trizeps_Version
+    {
+        TrizepsIV,
+        TrizepsVI
+    }
+}
