@@ -86,13 +86,13 @@ namespace FileCopy
                          && f.Extension.ToLower() == ".zip")
                     {
                         // The four characters after the prefix are read as a version. For example,
-                        // "SD_0123_x.zip" gives 123. A name that is too short or not numeric
-                        // throws, and the catch ends the whole scan with the best result so far.
+                        // "SD_0123_x.zip" gives 123. A name whose four characters are not a number
+                        // is passed over.
                         string tmpversion = f.Name.Substring(filename.Length, 4);
 
                         // Ties keep the first file found. Starting from "0000" means a version
                         // 0000 is never chosen.
-                        if (Convert.ToInt32(version) < Convert.ToInt32(tmpversion))
+                        if (Int32.TryParse(tmpversion, out int tmpnumber) && Convert.ToInt32(version) < tmpnumber)
                         {
                             version = tmpversion;
                             result = f.FullName;
@@ -137,7 +137,7 @@ namespace FileCopy
                     {
                         tmpversion = f.Name.Substring(filename.Length, 4);
 
-                        if (Convert.ToInt32(version) < Convert.ToInt32(tmpversion))
+                        if (Int32.TryParse(tmpversion, out int tmpnumber) && Convert.ToInt32(version) < tmpnumber)
                         {
                             version = tmpversion;
                             result = f.FullName;
@@ -174,7 +174,7 @@ namespace FileCopy
                     {
                         tmpversion = f.Name.Substring(filename.Length, 4);
 
-                        if (Convert.ToInt32(version) < Convert.ToInt32(tmpversion))
+                        if (Int32.TryParse(tmpversion, out int tmpnumber) && Convert.ToInt32(version) < tmpnumber)
                         {
                             version = tmpversion;
                             result = f.FullName;

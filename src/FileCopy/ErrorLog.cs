@@ -23,10 +23,9 @@ namespace FileCopy
                 File.Create(FilePath).Close();
             }
             
-            // Reopens only when closed. StreamWriter overwrites, so Close followed by Open
-            // discards earlier lines.
+            // Reopens only when closed, appending to the lines written before.
             if( stream == null || !stream.BaseStream.CanWrite )
-                this.stream = new StreamWriter(FilePath);
+                this.stream = new StreamWriter(FilePath, true);
         }
 
         public void Close()

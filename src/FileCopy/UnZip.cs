@@ -330,9 +330,10 @@ namespace FileCopy
                 if (!IsEntryNameWithinFolder(entry.Name))
                     continue;
 
-                // Only protected entries are written. extractFailed keeps its last value across
-                // entries, so one failure stops the loop.
-                if (entry.IsCrypted)
+                // Only protected entries are written, and sm.bin or smnew.bin only from ecp7000 or
+                // ecp7001. extractFailed keeps its last value across entries, so one failure stops
+                // the loop.
+                if (entry.IsCrypted && !(fileIsSM && fileIsSM2) && !(fileIsSMNEW && fileIsSMNEW2))
                     extractFailed = ExtractFile(extractPath + entry.Name);
 
                 fullPath = extractPath + entry.Name;
@@ -402,12 +403,12 @@ namespace FileCopy
                     if (File.Exists(filePath))
                         File.Delete(filePath);
 
-                    // The directory is created only when the first data block arrives. An entry
-                    // with no data is treated as a folder and created as a directory.
+                    // The file and its folder are created on the first read. An entry whose name
+                    // ends in '/' is a folder and is created as a directory.
                     while (true)
                     {
                         size = _zipStream.Read(data, 0, data.Length);
-                        if (size > 0)
+                        if (size > 0 || (streamWriter == null && !filePath.EndsWith("/")))
                         {
                             if (streamWriter == null)
                             {
@@ -466,8 +467,8 @@ namespace FileCopy
             {
                 // Opens a second, random-access view of the archive. The returned flag only says
                 // whether the name exists; the stream position does not change.
-                ZipFile zipTemp = new ZipFile(_zipFile);
-                return zipTemp.FindEntry(fileName, ignoreCase) > -1;
+                using (ZipFile zipTemp = new ZipFile(_zipFile))
+                    return zipTemp.FindEntry(fileName, ignoreCase) > -1;
             }
             return false;
         }
@@ -478,17 +479,16 @@ namespace FileCopy
             for (int i = 0; i < _zipFileCount; i++)
             {
                 entry = _zipStream.GetNextEntry();
-                // The name comparison ignores case. The method returns true even when no entry
-                // matched.
+                // The name comparison ignores case. The method returns false when no entry
+                // matched or the file could not be written.
                 if (entry.Name.ToLower() == fileName.ToLower()
                     && entry.IsCrypted
                     && IsEntryNameWithinFolder(entry.Name))
                 {
-                    ExtractOneFile(@"\Flashdisk\" + entry.Name, _zipStream);
-                    break;
+                    return ExtractOneFile(@"\Flashdisk\" + entry.Name, _zipStream) == "";
                 }
             }
-            return true;
+            return false;
         }
 
         public static string ExtractOneFile(string filePath, ZipInputStream zipStream)
@@ -505,7 +505,7 @@ namespace FileCopy
                     while (true)
                     {
                         size = zipStream.Read(data, 0, data.Length);
-                        if (size > 0)
+                        if (size > 0 || (streamWriter == null && !filePath.EndsWith("/")))
                         {
                             if (streamWriter == null)
                             {
@@ -552,7 +552,8 @@ namespace FileCopy
             }
         }
         /// <summary>
-        /// Reads two entries, so it consumes them and the stream must be reset before extracting.
+        /// Reads the first byte of two entries, which checks their password, so it consumes them
+        /// and the stream must be reset before extracting.
         /// Only the "Invalid password" message counts as a wrong password; any other failure still
         /// returns true.
         /// </summary>
@@ -562,7 +563,9 @@ namespace FileCopy
             try
             {
                 entry = _zipStream.GetNextEntry();
+                _zipStream.ReadByte();
                 entry = _zipStream.GetNextEntry();
+                _zipStream.ReadByte();
 
             }
             catch (Exception ex)

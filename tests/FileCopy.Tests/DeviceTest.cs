@@ -71,7 +71,8 @@ namespace FileCopy.Tests
         }
 
         /// <summary>
-        /// Packs entries whose names hold folders, which ZipCf cannot name; each holds its name.
+        /// Packs entries whose names hold folders, which ZipCf cannot name; each holds its name and
+        /// is stored, as zip stores small files.
         /// </summary>
         protected static string PackEntries(string zipFile, string password, params string[] names)
         {
@@ -80,7 +81,7 @@ namespace FileCopy.Tests
                 zip.Password = password;
                 foreach (string name in names)
                 {
-                    zip.PutNextEntry(new ZipEntry(name));
+                    zip.PutNextEntry(new ZipEntry(name) { CompressionMethod = CompressionMethod.Stored });
                     byte[] data = Encoding.ASCII.GetBytes(name);
                     zip.Write(data, 0, data.Length);
                 }

@@ -14,7 +14,8 @@ namespace FileCopy.Tests
             plain.OpenStream();
             plain.Extract(@"\Flashdisk\", ref files);
             UnZip unzip = new UnZip(PackEntries(Harddisk + "UPD_0002.zip", "filecopy",
-                "../outside.txt", "filecopy.exe", "ecp7000/sm.bin", "ecp7001/sm.bin", "ok.txt"), frm);
+                "../outside.txt", "filecopy.exe", "ecp7000/sm.bin", "ecp7001/sm.bin", "other/sm.bin",
+                "other/smnew.bin", "ok.txt"), frm);
             unzip.SetPassword("filecopy");
             unzip.OpenStream();
 
@@ -25,6 +26,8 @@ namespace FileCopy.Tests
             Assert.False(File.Exists(Flashdisk + "filecopy.exe"));
             Assert.True(File.Exists(Flashdisk + "ok.txt"));
             Assert.True(File.Exists(Flashdisk + "ecp7001/sm.bin"));
+            Assert.False(File.Exists(Flashdisk + "other/sm.bin"));
+            Assert.False(File.Exists(Flashdisk + "other/smnew.bin"));
             Assert.True(Program.SMUpdateExists);
             Assert.True(Program.SM2UpdateExists);
         }
@@ -32,7 +35,7 @@ namespace FileCopy.Tests
         [Fact]
         public void CheckPassword_FalseForWrongPassword()
         {
-            UnZip unzip = new UnZip(Pack(Harddisk + "UPD_0002.zip", "filecopy", "fw.bin", "new"), "wrong");
+            UnZip unzip = new UnZip(PackEntries(Harddisk + "UPD_0002.zip", "filecopy", "fw.bin"), "wrong");
             unzip.OpenStream();
 
             Assert.False(unzip.CheckPassword());
@@ -46,7 +49,9 @@ namespace FileCopy.Tests
             Assert.False(unzip.FindEntry("missing.bin", true));
             unzip.OpenStream();
 
-            unzip.ExtractSingleFile("ecp7000/sm.bin");
+            Assert.True(unzip.ExtractSingleFile("ecp7000/sm.bin"));
+            unzip.ResetStream();
+            Assert.False(unzip.ExtractSingleFile("missing.bin"));
 
             Assert.Equal("ecp7000/sm.bin", File.ReadAllText(Flashdisk + "ecp7000/sm.bin"));
             Assert.False(File.Exists(Flashdisk + "ok.txt"));
