@@ -253,7 +253,7 @@ namespace FileCopy
         /// </summary>
         public string Extract(string extractPath, ref string[] extractedFiles)
         {
-            string[] ex;
+            string[] nameParts;
             bool fileIsSM = false;
             bool fileIsSMNEW = false;
             bool fileIsSM2 = false;
@@ -278,7 +278,7 @@ namespace FileCopy
 
                 // The last part of this split is the bare file name, used to match sm.bin in any
                 // folder.
-                ex = entry.Name.Split('/');
+                nameParts = entry.Name.Split('/');
                 //beware as long as we have no real shared memory device we do NOT update the shared memory!
                 //having this update anyway can corrupt our protection devices as we will not find the sm again
                 //after we overwrote it with the standard software. !!
@@ -288,7 +288,7 @@ namespace FileCopy
                     fileIsSM = false;
                     Program.SMUpdateExists = true;
                 }
-                else if (extractPath == @"\Flashdisk\" && ex[ex.Length - 1].ToLower() == "sm.bin")
+                else if (extractPath == @"\Flashdisk\" && nameParts[nameParts.Length - 1].ToLower() == "sm.bin")
                 {
                     fileIsSM = true;
                 }
@@ -298,7 +298,7 @@ namespace FileCopy
                     fileIsSM2 = false;
                     Program.SM2UpdateExists = true;
                 }
-                else if (extractPath == @"\Flashdisk\" && ex[ex.Length - 1].ToLower() == "sm.bin")
+                else if (extractPath == @"\Flashdisk\" && nameParts[nameParts.Length - 1].ToLower() == "sm.bin")
                 {
                     fileIsSM2 = true;
                 }
@@ -307,7 +307,7 @@ namespace FileCopy
                 {
                     fileIsSMNEW = false;
                 }
-                else if (extractPath == @"\Flashdisk\" && ex[ex.Length - 1].ToLower() == "smnew.bin")
+                else if (extractPath == @"\Flashdisk\" && nameParts[nameParts.Length - 1].ToLower() == "smnew.bin")
                 {
                     fileIsSMNEW = true;
                 }
@@ -315,7 +315,7 @@ namespace FileCopy
                 {
                     fileIsSMNEW2 = false;
                 }
-                else if (extractPath == @"\Flashdisk\" && ex[ex.Length - 1].ToLower() == "smnew.bin")
+                else if (extractPath == @"\Flashdisk\" && nameParts[nameParts.Length - 1].ToLower() == "smnew.bin")
                 {
                     fileIsSMNEW2 = true;
                 }
