@@ -39,7 +39,7 @@ namespace FileCopy
             return false;
         }
 
-        public enum_Trizeps_Version isTrizepsVI()
+        public enum_Trizeps_Version getTrizepsVersion()
         {
             try
             {

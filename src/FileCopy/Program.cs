@@ -37,7 +37,7 @@ namespace FileCopy
             ErrorLog log = new ErrorLog();
             log.Open();
             DeviceDetector detector = new DeviceDetector();
-            log.writeEntry("Module: " + detector.isTrizepsVI() + ", device size: " + new Update.RegistryRead().GetDeviceSize());
+            log.writeEntry("Module: " + detector.getTrizepsVersion() + ", device size: " + new Update.RegistryRead().GetDeviceSize());
 
             if (!detector.isUSBDeviceDetected() || !detector.waitForUSBDriveMount(10, 500))
             {

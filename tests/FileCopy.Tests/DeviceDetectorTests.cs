@@ -44,14 +44,14 @@ namespace FileCopy.Tests
         }
 
         [Fact]
-        public void IsTrizepsVI_OnlyForTrizeps6()
+        public void GetTrizepsVersion_IsTrizepsVIOnlyForTrizeps6()
         {
             DeviceDetector detector = new DeviceDetector();
             SetValue("Ident", "ModulType", "Trizeps-6");
-            Assert.Equal(enum_Trizeps_Version.TrizepsVI, detector.isTrizepsVI());
+            Assert.Equal(enum_Trizeps_Version.TrizepsVI, detector.getTrizepsVersion());
 
             SetValue("Ident", "ModulType", "Trizeps-4");
-            Assert.Equal(enum_Trizeps_Version.TrizepsIV, detector.isTrizepsVI());
+            Assert.Equal(enum_Trizeps_Version.TrizepsIV, detector.getTrizepsVersion());
         }
     }
 }
