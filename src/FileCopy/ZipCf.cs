@@ -64,21 +64,19 @@ namespace FileCopy
 
         public bool Finish()
         {
-           {
-               try
-               {
-                   // Finish writes the central directory, without which the archive cannot be
-                   // read. Close then releases the file.
-                   _zipStream.Finish();
-                   _zipStream.Close();
-               }
-               catch
-               {
-                   return false;
-               }
+            try
+            {
+                // Finish writes the central directory, without which the archive cannot be
+                // read. Close then releases the file.
+                _zipStream.Finish();
+                _zipStream.Close();
+            }
+            catch
+            {
+                return false;
+            }
 
-               return true;
-           }
+            return true;
         }
         private bool AddEntry(string filePath)
         {

@@ -27,8 +27,7 @@ namespace FileCopy.Properties
                 // the last one wins.
                 if (_resMgr == null)
                 {
-                    ResourceManager manager = new ResourceManager("FileCopy.Properties.Resources", typeof(Resources).Assembly);
-                    _resMgr = manager;
+                    _resMgr = new ResourceManager("FileCopy.Properties.Resources", typeof(Resources).Assembly);
                 }
                 return _resMgr;
             }
