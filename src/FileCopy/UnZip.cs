@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using System.Windows.Forms;
-using System.Xml.Serialization;
 using System.IO;
-using System.Security.Cryptography;
 using System.Reflection;
 using System.Threading;
 using ICSharpCode.SharpZipLib.Zip;
